@@ -360,24 +360,12 @@ public class AdsController : MonoBehaviour
         {
             if (isVungleAvailable)
                 result = true;
-            else
-                result = false;
-        }
-        else
-        {
-            result = false;
         }
 
         if (!fyberFlag)
         {
             if (_fyberRewardedVideo != null && Utils.isOnline())
                 result = true;
-            else
-                result = false;
-        }
-        else
-        {
-            result = false;
         }
         return result;
     }

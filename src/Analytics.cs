@@ -1,4 +1,3 @@
-using GameAnalyticsSDK;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
