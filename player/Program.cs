@@ -93,7 +93,9 @@ public static class Program
         var values = parameters.Select((p, i) => i == parameters.Length - 1 && p.ParameterType == typeof(string) ? string.Join(" ", args.Skip(i))
             : p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])
             : Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-        Engine.Send((MonoBehaviour)component, chosen.Name, values);
+        object result = Engine.Send((MonoBehaviour)component, chosen.Name, values);
+        if (chosen.ReturnType == typeof(bool))
+            Console.WriteLine(method + ": " + result);
     }
 
     static void Earn(string network, double[] amounts)

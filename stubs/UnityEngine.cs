@@ -319,8 +319,8 @@ namespace UnityEngine
 
     public static class Time
     {
-        static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-        public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
+        static readonly DateTime startup = System.Diagnostics.Process.GetCurrentProcess().StartTime;
+        public static float realtimeSinceStartup { get { return (float)(DateTime.Now - startup).TotalSeconds; } }
     }
 
     public enum KeyCode
