@@ -29,7 +29,7 @@ public static class Program
         try
         {
             if (words.Length > 0)
-                Command(words, line);
+                Command(words);
         }
         catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException || e is OverflowException || e is IndexOutOfRangeException)
         {
@@ -38,14 +38,14 @@ public static class Program
         Engine.Frame();
     }
 
-    static void Command(string[] words, string line)
+    static void Command(string[] words)
     {
         switch (words[0])
         {
             case "tap": Tap(Find(words[1]), words[2], words.Skip(3).ToArray()); break;
             case "type":
                 var target = Find(words[1]);
-                string text = line.Substring(line.IndexOf(words[1], line.IndexOf("type") + 4) + words[1].Length).Trim();
+                string text = string.Join(" ", words.Skip(2));
                 if (target.GetComponent<InputField>() != null)
                     target.GetComponent<InputField>().text = text;
                 else if (target.GetComponent<Text>() != null)

@@ -22,12 +22,10 @@ namespace AdColony
 
     public class Zone
     {
-        public string Identifier;
     }
 
     public class InterstitialAd
     {
-        internal string ZoneId;
         public bool Expired { get { return false; } }
     }
 
@@ -47,13 +45,13 @@ namespace AdColony
         {
             var zones = new List<Zone>();
             foreach (var id in zoneIds)
-                zones.Add(new Zone { Identifier = id });
+                zones.Add(new Zone());
             Engine.Later(() => OnConfigurationCompleted?.Invoke(zones));
         }
 
         public static void RequestInterstitialAd(string zoneId, AdOptions adOptions)
         {
-            Engine.Later(() => OnRequestInterstitial?.Invoke(new InterstitialAd { ZoneId = zoneId }));
+            Engine.Later(() => OnRequestInterstitial?.Invoke(new InterstitialAd()));
         }
 
         public static void ShowAd(InterstitialAd ad)
@@ -62,7 +60,7 @@ namespace AdColony
             Engine.Later(() =>
             {
                 OnOpened?.Invoke(ad);
-                OnRewardGranted?.Invoke(ad.ZoneId, true, "clicks", 1);
+                OnRewardGranted?.Invoke(string.Empty, true, "clicks", 1);
                 OnClosed?.Invoke(ad);
             });
         }
