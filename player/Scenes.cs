@@ -88,8 +88,9 @@ public static class Scenes
         socialController._eggController = eggController;
 
         var prize = new GameObject("PrizeController");
-        prize.AddComponent<PrizeController>().givePrize = new UnityEngine.Events.UnityEvent();
-        prize.GetComponent<PrizeController>().givePrize.AddListener(() => AudioManager.Instance.playGotPrize());
+        var prizeController = prize.AddComponent<PrizeController>();
+        prizeController.givePrize = new UnityEngine.Events.UnityEvent();
+        prizeController.givePrize.AddListener(() => AudioManager.Instance.playGotPrize());
 
         var scroll = new GameObject("ScrollRect");
         scroll.AddComponent<ScrollRect>().horizontalNormalizedPosition = 0.5f;
