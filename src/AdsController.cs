@@ -853,7 +853,7 @@ public class AdsController : MonoBehaviour
             // The int cast drops any fractional part of the delta.
             offersComplete(AdType.Fyber, (int)response.DeltaOfCoins);
         }
-        else if (response.DeltaOfCoins == 500)
+        else if (videoViewed != null && response.DeltaOfCoins == 500)
         {
             videoViewed(_videoType, _videoReward, true);
         }
@@ -911,13 +911,13 @@ public class AdsController : MonoBehaviour
 
     /// <summary>
     /// Amounts are summed as double and truncated once, so 2.5 and 3.7 give 6.2, reported as 6.
-    /// Nothing happens when no reward is available.
+    /// Nothing happens when no reward is available or nothing listens; the rewards then stay pending.
     /// </summary>
     void getNativeXRewards()
     {
         NativeXReward[] rewards;
         double sum = 0;
-        if (NativeXPlugin.IsRewardAvailable())
+        if (offersComplete != null && NativeXPlugin.IsRewardAvailable())
         {
             rewards = NativeXPlugin.GetRewards();
             foreach (NativeXReward reward in rewards)
