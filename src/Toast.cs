@@ -17,8 +17,6 @@ public class Toast : MonoBehaviour
     private static Toast _instance = null;
     public static Toast Instance { get { return _instance; } }
 
-    private string toastMassage;
-
     void Awake()
     {
         if (_instance == null)
@@ -38,14 +36,12 @@ public class Toast : MonoBehaviour
         AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-        // showToast reads the message from this field when it later runs on the UI thread.
-        toastMassage = toastString;
-
-        // Android toasts must be created on the activity's UI thread, not Unity's thread.
-        currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(showToast));
+        // Android toasts must be created on the activity's UI thread, not Unity's thread. Each
+        // runnable carries its own message, as it runs later.
+        currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(() => showToast(toastString)));
     }
 
-    private void showToast()
+    private void showToast(string toastMassage)
     {
         AndroidJavaObject context = currentActivity.Call<AndroidJavaObject>("getApplicationContext");
         AndroidJavaClass Toast = new AndroidJavaClass("android.widget.Toast");
