@@ -24,6 +24,7 @@ public class TestPanel : MonoBehaviour
         if (_instance != null && _instance != this)
         {
             Destroy(this.gameObject);
+            return;
         }
 
         _instance = this;
@@ -190,10 +191,10 @@ public class TestPanel : MonoBehaviour
 
     public void SetClicks()
     {   
-        if (klicks.text != null)
+        if (!string.IsNullOrEmpty(klicks.text))
         {
-            // "0" is ignored. Non-numeric text makes int.Parse throw, and a GameObject named "Egg"
-            // must exist.
+            // Empty text and "0" are ignored. Non-numeric text makes int.Parse throw, and a
+            // GameObject named "Egg" must exist.
             if (klicks.text != 0.ToString())
             {
                 var controller = GameObject.Find("Egg").GetComponent<EggController>();
