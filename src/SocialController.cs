@@ -26,7 +26,7 @@ public class SocialController : MonoBehaviour
 
     void Start()
     {
-        if (Account.Instance.getClickLeft() + rateUsFirstIterator > Account.maxValue)
+        if (Account.Instance.getClickLeft() + rateUsFirstIterator >= Account.maxValue)
         {
             rateUsIterator = rateUsFirstIterator;
         }
