@@ -379,7 +379,7 @@ public class AdsController : MonoBehaviour
 
         switch (point)
         {
-            case (CallPoint.Boost):
+            case CallPoint.Boost:
                 if (runAdcolony(point, reward) || runVungle(point, reward))
                 {
                     _lastVideoTime = DateTime.Now;
@@ -392,7 +392,7 @@ public class AdsController : MonoBehaviour
                 }
                 break;
 
-            case (CallPoint.Ribbon):
+            case CallPoint.Ribbon:
                 if (runAdcolony(point, reward) || runVungle(point, reward) || runFyberVideo(point, reward))
                 {
                     _lastVideoTime = DateTime.Now;
@@ -400,7 +400,7 @@ public class AdsController : MonoBehaviour
                 }
                 break;
 
-            case (CallPoint.Amazing):
+            case CallPoint.Amazing:
                 if (runFyberVideo(point, reward) || runVungle(point, reward))
                 {
                     Debug.Log("Gift VideoAd Viewed");
@@ -411,7 +411,7 @@ public class AdsController : MonoBehaviour
                 }
                 break;
 
-            case (CallPoint.Doubling):
+            case CallPoint.Doubling:
                 if (runAdcolony(point, reward) || runVungle(point, reward) || runFyberVideo(point, reward))
                 {
                     Debug.Log("VideoAd --> Doubling vewed");
@@ -425,7 +425,7 @@ public class AdsController : MonoBehaviour
     {
         switch (provider)
         {
-            case (AdProviders.AdColony):
+            case AdProviders.AdColony:
                 if (runAdcolony(point, reward))
                 {
                     Debug.Log(name + " Adcolony");
@@ -436,7 +436,7 @@ public class AdsController : MonoBehaviour
                 }
                 break;
 
-            case (AdProviders.Fyber):
+            case AdProviders.Fyber:
                 if (runFyberVideo(point, reward))
                 {
                     Debug.Log(name + " Fyber");
@@ -447,7 +447,7 @@ public class AdsController : MonoBehaviour
                 }
                 break;
 
-            case (AdProviders.Vungle):
+            case AdProviders.Vungle:
                 if (runVungle(point, reward))
                 {
                     Debug.Log(name + " Vungle");
@@ -790,7 +790,7 @@ public class AdsController : MonoBehaviour
 
                 fyberVideoRequest();
 
-                if ((result.Status == AdStatus.NORMAL && result.Message == "CLOSE_FINISHED"))
+                if (result.Status == AdStatus.NORMAL && result.Message == "CLOSE_FINISHED")
                 {
 
                 }

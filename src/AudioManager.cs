@@ -66,7 +66,7 @@ public class AudioManager : MonoBehaviour
     {
         // Any stored value other than 1 mutes. Every play method repeats this check, so a changed
         // setting applies from the next sound without a restart.
-        if (EncryptedPlayerPrefs.GetInt(SOUNDS_TAG, 1) != (int)1)
+        if (EncryptedPlayerPrefs.GetInt(SOUNDS_TAG, 1) != 1)
         {
             return;
         }
@@ -76,7 +76,7 @@ public class AudioManager : MonoBehaviour
 
     public void playClickBoost()
     {
-        if (EncryptedPlayerPrefs.GetInt(SOUNDS_TAG, 1) != (int)1)
+        if (EncryptedPlayerPrefs.GetInt(SOUNDS_TAG, 1) != 1)
         {
             return;
         }
@@ -85,7 +85,7 @@ public class AudioManager : MonoBehaviour
 
     public void playCrashPiece()
     {
-        if (EncryptedPlayerPrefs.GetInt(SOUNDS_TAG, 1) != (int)1)
+        if (EncryptedPlayerPrefs.GetInt(SOUNDS_TAG, 1) != 1)
         {
             return;
         }
@@ -94,7 +94,7 @@ public class AudioManager : MonoBehaviour
 
     public void playCrashFinal()
     {
-        if (EncryptedPlayerPrefs.GetInt(SOUNDS_TAG, 1) != (int) 1)
+        if (EncryptedPlayerPrefs.GetInt(SOUNDS_TAG, 1) != 1)
         {
             return;
         }
@@ -103,7 +103,7 @@ public class AudioManager : MonoBehaviour
 
     public void playStartBoost()
     {
-        if (EncryptedPlayerPrefs.GetInt(SOUNDS_TAG, 1) != (int)1)
+        if (EncryptedPlayerPrefs.GetInt(SOUNDS_TAG, 1) != 1)
         {
             return;
         }
@@ -112,7 +112,7 @@ public class AudioManager : MonoBehaviour
 
     public void playShowVideoOffer()
     {
-        if (EncryptedPlayerPrefs.GetInt(SOUNDS_TAG, 1) != (int)1)
+        if (EncryptedPlayerPrefs.GetInt(SOUNDS_TAG, 1) != 1)
         {
             return;
         }
@@ -121,7 +121,7 @@ public class AudioManager : MonoBehaviour
 
     public void playTaskComplete()
     {
-        if (EncryptedPlayerPrefs.GetInt(SOUNDS_TAG, 1) != (int)1)
+        if (EncryptedPlayerPrefs.GetInt(SOUNDS_TAG, 1) != 1)
         {
             return;
         }
@@ -130,7 +130,7 @@ public class AudioManager : MonoBehaviour
 
     public void playGotPrize()
     {
-        if (EncryptedPlayerPrefs.GetInt(SOUNDS_TAG, 1) != (int)1)
+        if (EncryptedPlayerPrefs.GetInt(SOUNDS_TAG, 1) != 1)
         {
             return;
         }

@@ -35,7 +35,7 @@ public class Settings : MonoBehaviour
     public void sound()
     {
         // Toggles the stored flag between 1 and 0. A missing key counts as sound on.
-        var state = EncryptedPlayerPrefs.GetInt(AudioManager.SOUNDS_TAG, 1) == 1 ? false : true;
+        var state = EncryptedPlayerPrefs.GetInt(AudioManager.SOUNDS_TAG, 1) != 1;
         EncryptedPlayerPrefs.SetInt(AudioManager.SOUNDS_TAG, state ? 1 : 0);
         sounds.overrideSprite = state ? soundOn : soundOff;
     }

@@ -83,7 +83,7 @@ public class Swype : MonoBehaviour
 				yield return new WaitForEndOfFrame ();
 				// Moves 10 units per frame, then snaps exactly onto the stop so it cannot
 				// overshoot.
-				pnl.transform.position = new Vector2 (pnl.transform.position.x + (Vector2.left).x * 10, pnl.transform.position.y);
+				pnl.transform.position = new Vector2 (pnl.transform.position.x + Vector2.left.x * 10, pnl.transform.position.y);
 				if (pnlRect.anchoredPosition.x <= pnlLeft.x) 
 				{
 					moving = false;
@@ -98,7 +98,7 @@ public class Swype : MonoBehaviour
 				while (moving) 
 				{
 					yield return new WaitForEndOfFrame ();
-					pnl.transform.position = new Vector2 (pnl.transform.position.x + (Vector2.right).x * 10, pnl.transform.position.y);
+					pnl.transform.position = new Vector2 (pnl.transform.position.x + Vector2.right.x * 10, pnl.transform.position.y);
 					if (pnlRect.anchoredPosition.x >= pnlMid.x) 
 					{
 						moving = false;
@@ -122,11 +122,11 @@ public class Swype : MonoBehaviour
 				round1.SetActive (false);
 				round2.SetActive (true);
 
-				(buttonLeft.GetComponent<Button> ()).enabled = true;
-				(buttonRight.GetComponent<Button> ()).enabled = false;
+				buttonLeft.GetComponent<Button> ().enabled = true;
+				buttonRight.GetComponent<Button> ().enabled = false;
 
-				(buttonLeft.GetComponent<Image> ()).enabled = true;
-				(buttonRight.GetComponent<Image> ()).enabled = false;
+				buttonLeft.GetComponent<Image> ().enabled = true;
+				buttonRight.GetComponent<Image> ().enabled = false;
 
 				left = false;
 				right = true;
@@ -137,11 +137,11 @@ public class Swype : MonoBehaviour
 				round2.SetActive (false);
 				round1.SetActive (true);
 
-				(buttonRight.GetComponent<Button> ()).enabled = true;
-				(buttonLeft.GetComponent<Button> ()).enabled = false;
+				buttonRight.GetComponent<Button> ().enabled = true;
+				buttonLeft.GetComponent<Button> ().enabled = false;
 
-				(buttonRight.GetComponent<Image> ()).enabled = true;
-				(buttonLeft.GetComponent<Image> ()).enabled = false;
+				buttonRight.GetComponent<Image> ().enabled = true;
+				buttonLeft.GetComponent<Image> ().enabled = false;
 
 				left = true;
 				right = false;
@@ -157,7 +157,7 @@ public class Swype : MonoBehaviour
 		{
 			yield return new WaitForEndOfFrame ();
 			// Moves 8 units per frame with no snap, so it can stop slightly past pnlMid.
-			pnl.transform.position = new Vector2 (pnl.transform.position.x + (Vector2.right).x * 8, pnl.transform.position.y);
+			pnl.transform.position = new Vector2 (pnl.transform.position.x + Vector2.right.x * 8, pnl.transform.position.y);
 			if (pnlRect.anchoredPosition.x >= pnlMid.x) 
 			{
 				moving = false;
@@ -172,7 +172,7 @@ public class Swype : MonoBehaviour
 		while (moving) 
 		{
 			yield return new WaitForEndOfFrame ();
-			pnl.transform.position = new Vector2 (pnl.transform.position.x + (Vector2.left).x * 8, pnl.transform.position.y);
+			pnl.transform.position = new Vector2 (pnl.transform.position.x + Vector2.left.x * 8, pnl.transform.position.y);
 			if (pnlRect.anchoredPosition.x <= pnlLeft.x) 
 			{
 				moving = false;

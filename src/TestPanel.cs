@@ -195,7 +195,7 @@ public class TestPanel : MonoBehaviour
         {
             // Empty text and "0" are ignored. Non-numeric text makes int.Parse throw, and a
             // GameObject named "Egg" must exist.
-            if (klicks.text != 0.ToString())
+            if (klicks.text != "0")
             {
                 var controller = GameObject.Find("Egg").GetComponent<EggController>();
                 controller.DeductClickCount = int.Parse(klicks.text);
