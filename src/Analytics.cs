@@ -99,8 +99,7 @@ public class Analytics : MonoBehaviour
 
         if (timeStr != null)
         {
-            long temp = Convert.ToInt64(timeStr);
-            DateTime firstStart = DateTime.FromBinary(temp);
+            DateTime firstStart = DateTime.FromBinary(Convert.ToInt64(timeStr));
             TimeSpan timeResult = DateTime.Now.Subtract(firstStart);
             Dictionary<string, object> value = new Dictionary<string, object>();
             value.Add("Number", "Number_" + amount);

@@ -47,8 +47,7 @@ public class PrizeController : MonoBehaviour
     {
         if (EncryptedPlayerPrefs.HasKey(TAG_PRIZE_TIME))
         {
-            long data = Convert.ToInt64(EncryptedPlayerPrefs.GetString(TAG_PRIZE_TIME, String.Empty));
-            _prizeTime = DateTime.FromBinary(data);
+            _prizeTime = DateTime.FromBinary(Convert.ToInt64(EncryptedPlayerPrefs.GetString(TAG_PRIZE_TIME, String.Empty)));
 
             checkPrize();
         }

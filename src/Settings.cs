@@ -51,7 +51,6 @@ public class Settings : MonoBehaviour
         {
             char[] strHidden = new char[str.Length + 3];
 
-            int startIterator = 0;
             int endIterator = 4;
 
             int middleIterator = 4;
@@ -84,9 +83,7 @@ public class Settings : MonoBehaviour
                 endIterator--;
             }
 
-            string result = new string(strHidden);
-
-            return result;
+            return new string(strHidden);
         }
 
         return string.Empty;

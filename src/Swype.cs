@@ -73,7 +73,6 @@ public class Swype : MonoBehaviour
 
 	public IEnumerator OnClck()
 	{
-		int temp = 0;
 		// Slides only if the parent ScrollRect is away from that edge: left needs 0.1 or more,
 		// right 0.9 or less.
 		if (left && parentAnimator.gameObject.GetComponent<ScrollRect>().horizontalNormalizedPosition >= 0.1f) 
