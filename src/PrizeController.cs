@@ -91,23 +91,23 @@ public class PrizeController : MonoBehaviour
     {
         String title = "Visa Gift Card";
         String message = "Your gift is already here!";
-        TimeSpan delay = new TimeSpan(PRIZE_DELAY_HOUR, 0, 0);
+        TimeSpan interval = new TimeSpan(PRIZE_DELAY_HOUR, 0, 0);
 
         // Negative if the prize is already due.
-        var timeSpan = _prizeTime.Subtract(DateTime.Now);
-        Debug.Log("setupNotification delay: " + timeSpan.TotalMinutes);
+        var delay = _prizeTime.Subtract(DateTime.Now);
+        Debug.Log("setupNotification delay: " + delay.TotalMinutes);
 
-        var not = new NotificationBuilder((int)RootController.NotificationIds.Prize, title, message)
+        var builder = new NotificationBuilder((int)RootController.NotificationIds.Prize, title, message)
             .setTicker(title)
             .setLargeIcon("icon")
             .setSmallIcon("notification_icon")
             .setDefaults(1)
-            .setDelay(timeSpan)
-            .setInterval(delay)
+            .setDelay(delay)
+            .setInterval(interval)
             .setRepeating(true)
             .setAutoCancel(true);
 
 
-        AndroidNotifications.scheduleNotification(not.build());
+        AndroidNotifications.scheduleNotification(builder.build());
     }
 }

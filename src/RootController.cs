@@ -65,20 +65,20 @@ public class RootController : MonoBehaviour
         // 20:15 it gives tomorrow 13:15.
         var date = DateTime.Now.AddDays(1).AddHours(13 - DateTime.Now.Hour);
         // After the first reminder, it repeats every 48 hours.
-        TimeSpan delay = new TimeSpan(48, 0, 0);
+        TimeSpan interval = new TimeSpan(48, 0, 0);
 
-        var timeSpan = date.Subtract(DateTime.Now);
+        var delay = date.Subtract(DateTime.Now);
 
-        var not = new NotificationBuilder((int)NotificationIds.Daily, title, message)
+        var builder = new NotificationBuilder((int)NotificationIds.Daily, title, message)
             .setTicker(title)
             .setLargeIcon("icon")
             .setSmallIcon("notification_icon")
             .setDefaults(1)
-            .setDelay(timeSpan)
-            .setInterval(delay)
+            .setDelay(delay)
+            .setInterval(interval)
             .setRepeating(true)
             .setAutoCancel(true);
 
-        AndroidNotifications.scheduleNotification(not.build());
+        AndroidNotifications.scheduleNotification(builder.build());
     }
 }
