@@ -95,7 +95,7 @@ public class AdsController : MonoBehaviour
     }
     private int _videoReward;
     private int tapjoySpentBalance;
-    private bool interstitialAvalable;
+    private bool interstitialAvailable;
 
     private InterstitialAd _adColonyAd;
 
@@ -575,7 +575,7 @@ public class AdsController : MonoBehaviour
     public bool showInterstitial(CallPoint point)
     {
         bool result = false;
-        if (isInterstitialAvalable())
+        if (isInterstitialAvailable())
         {
             _interstitialPoint = point;
             Analytics.Instance.addInterstitialEvent(point, Analytics.AnalyticsValue.Impression);
@@ -587,9 +587,9 @@ public class AdsController : MonoBehaviour
         return result;
     }
 
-    public bool isInterstitialAvalable()
+    public bool isInterstitialAvailable()
     {
-        return interstitialAvalable;
+        return interstitialAvailable;
     }
     #endregion
 
@@ -639,14 +639,14 @@ public class AdsController : MonoBehaviour
             }
         };
 
-        Vungle.onAdFinishedEvent += (AdFinishedEventArgs) =>
+        Vungle.onAdFinishedEvent += (args) =>
         {
             // The time is stamped only when someone listens. The completed flag comes from
             // IsCompletedView.
             if (AdsController.videoViewed != null)
             {
                 _lastVideoTime = DateTime.Now;
-                AdsController.videoViewed(_videoType, _videoReward, AdFinishedEventArgs.IsCompletedView);
+                AdsController.videoViewed(_videoType, _videoReward, args.IsCompletedView);
             }
         };
 
@@ -939,14 +939,14 @@ public class AdsController : MonoBehaviour
 
     private void UM_AdManager_OnInterstitialLoadFail()
     {
-        interstitialAvalable = false;
+        interstitialAvailable = false;
         // Reloads immediately after a failure.
         UM_AdManager.LoadInterstitialAd();
     }
 
     private void UM_AdManager_OnInterstitialLoaded()
     {
-        interstitialAvalable = true;
+        interstitialAvailable = true;
     }
 
     /// <summary>
@@ -956,7 +956,7 @@ public class AdsController : MonoBehaviour
     private void UM_AdManager_OnInterstitialClosed()
     {
         _lastVideoTime = DateTime.Now;
-        interstitialAvalable = false;
+        interstitialAvailable = false;
         UM_AdManager.LoadInterstitialAd();
         if (AdsController.videoViewed != null)
         {

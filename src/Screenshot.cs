@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Screenshot: MonoBehaviour
 {
-	private float nameCount;
+	private float shotTime;
 		
 	void Start()
 	{}
@@ -20,12 +20,12 @@ public class Screenshot: MonoBehaviour
 	public void Shot()
 	{
 		// Time since startup makes each file name differ between shots.
-		nameCount= Time.realtimeSinceStartup;
+		shotTime= Time.realtimeSinceStartup;
 		//Automatically names the screenshot "Screenshot(number)" and adds ".png" at the end
-		string ScreenName = "Screenshot №" + nameCount.ToString () + ".png";
+		string screenName = "Screenshot №" + shotTime.ToString () + ".png";
 		
 		
 		//Takes a screenshot at four times the current resolution
-		Application.CaptureScreenshot (ScreenName, 4);
+		Application.CaptureScreenshot (screenName, 4);
 	}
 }

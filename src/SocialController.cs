@@ -13,12 +13,12 @@ public class SocialController : MonoBehaviour
 
     /// <summary>
     /// Rate-us prompt interval. The smaller step applies while clicks left are within
-    /// rateUsFirstIterator of Account.maxValue.
+    /// rateUsFirstInterval of Account.maxValue.
     /// </summary>
-    private int rateUsFirstIterator = 10000;   // for first 10000 clicks
-    private int rateUsUsualIterator = 100000;    // for next 100000 clicks
+    private int rateUsFirstInterval = 10000;   // for first 10000 clicks
+    private int rateUsUsualInterval = 100000;    // for next 100000 clicks
 
-    private int rateUsIterator;
+    private int rateUsInterval;
 
     private DateTime rateUsTime = DateTime.MinValue;
 
@@ -26,13 +26,13 @@ public class SocialController : MonoBehaviour
 
     void Start()
     {
-        if (Account.Instance.getClickLeft() + rateUsFirstIterator >= Account.maxValue)
+        if (Account.Instance.getClickLeft() + rateUsFirstInterval >= Account.maxValue)
         {
-            rateUsIterator = rateUsFirstIterator;
+            rateUsInterval = rateUsFirstInterval;
         }
         else
         {
-            rateUsIterator = rateUsUsualIterator;
+            rateUsInterval = rateUsUsualInterval;
         }
 
         // Rate-us is never offered once the crashed egg count is above 0 or a store visit was
@@ -64,9 +64,9 @@ public class SocialController : MonoBehaviour
             {
                 // Returning more than 10 seconds after opening the store counts as rated. Quicker
                 // returns are ignored, and the timestamp is cleared either way.
-                TimeSpan TotalDate = DateTime.Now.Subtract(rateUsTime);
+                TimeSpan elapsed = DateTime.Now.Subtract(rateUsTime);
 
-                if(TotalDate.CompareTo(new TimeSpan(0, 0, 10)) == 1)
+                if(elapsed.CompareTo(new TimeSpan(0, 0, 10)) == 1)
                 {
                     EncryptedPlayerPrefs.SetInt(TAG_HIDE_RATEUS, 1);
                     rateUsButton.SetActive(false);
@@ -96,10 +96,10 @@ public class SocialController : MonoBehaviour
     {
         if (!rated)
         {
-            // The threshold drops one interval per prompt shown. With iterator 10000, the first
+            // The threshold drops one interval per prompt shown. With interval 10000, the first
             // prompt comes at maxValue - magicNumber - 10000, the second at -20000. The counter
             // advances only when online, so offline skips no step.
-            if (balance <= Account.maxValue - Account.magicNumber - rateUsIterator * PlayerPrefs.GetInt(TAG_HIDE_RATEUS_ITERATOR, 1))
+            if (balance <= Account.maxValue - Account.magicNumber - rateUsInterval * PlayerPrefs.GetInt(TAG_HIDE_RATEUS_ITERATOR, 1))
             {
                 if (Utils.isOnline())
                 {
@@ -123,13 +123,13 @@ public class SocialController : MonoBehaviour
             }
 
             // Interval recomputed after every balance change.
-            if (Account.Instance.getClickLeft() + rateUsFirstIterator >= Account.maxValue)
+            if (Account.Instance.getClickLeft() + rateUsFirstInterval >= Account.maxValue)
             {
-                rateUsIterator = rateUsFirstIterator;
+                rateUsInterval = rateUsFirstInterval;
             }
             else
             {
-                rateUsIterator = rateUsUsualIterator;
+                rateUsInterval = rateUsUsualInterval;
             }
         }
     }

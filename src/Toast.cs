@@ -41,12 +41,12 @@ public class Toast : MonoBehaviour
         currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(() => showToast(toastString)));
     }
 
-    private void showToast(string toastMassage)
+    private void showToast(string toastMessage)
     {
         AndroidJavaObject context = currentActivity.Call<AndroidJavaObject>("getApplicationContext");
         AndroidJavaClass Toast = new AndroidJavaClass("android.widget.Toast");
         AndroidJavaClass Gravity = new AndroidJavaClass("android.view.Gravity");
-        AndroidJavaObject javaString = new AndroidJavaObject("java.lang.String", toastMassage);
+        AndroidJavaObject javaString = new AndroidJavaObject("java.lang.String", toastMessage);
 
         AndroidJavaObject toast = Toast.CallStatic<AndroidJavaObject>("makeText", context, javaString, Toast.GetStatic<int>("LENGTH_SHORT"));
         // Bottom-centred and raised a ninth of the screen height: 213 px on a 1920 px screen.
