@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of ../shared/JOBS.md, run through the player's scenes and commands.</summary>
+/// <summary>One test a job the game offers, run through the player's scenes and commands.</summary>
 public class JobTests
 {
     [Fact]
