@@ -55,8 +55,10 @@ public static class Program
                 break;
             case "key": Input.releasedKey = Enum.Parse<KeyCode>(words[1]); break;
             case "wait":
-                var until = DateTime.Now.AddSeconds(double.Parse(words[1], CultureInfo.InvariantCulture));
-                while (DateTime.Now < until)
+                double seconds = double.Parse(words[1], CultureInfo.InvariantCulture);
+                var until = DateTime.Now.AddSeconds(seconds);
+                // At least one frame per 16 ms of the span, so a slow frame cannot cut it short.
+                for (int frames = 0; DateTime.Now < until || frames * 0.016 < seconds; frames++)
                 {
                     Thread.Sleep(16);
                     Engine.Frame();
