@@ -911,7 +911,8 @@ public class AdsController : MonoBehaviour
 
     /// <summary>
     /// Amounts are summed as double and truncated once, so 2.5 and 3.7 give 6.2, reported as 6.
-    /// Nothing happens when no reward is available or nothing listens; the rewards then stay pending.
+    /// Nothing happens when no reward is available or nothing listens; the rewards then stay
+    /// pending.
     /// </summary>
     void getNativeXRewards()
     {
